@@ -1,0 +1,18 @@
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace MVCWebSite
+{
+    // Note: For instructions on enabling IIS6 or IIS7 classic mode, 
+    // visit http://go.microsoft.com/?LinkId=9394801
+    public partial class MvcApplication : System.Web.HttpApplication
+    {
+        protected void Application_Start()
+        {
+            AreaRegistration.RegisterAllAreas();
+
+            RegisterRoutes(RouteTable.Routes);
+        }
+    }
+}
