@@ -8,6 +8,15 @@ namespace MVCWebSite
     // visit http://go.microsoft.com/?LinkId=9394801
     public partial class MvcApplication : System.Web.HttpApplication
     {
+        public static void RegisterRoutes(RouteCollection routes)
+        {
+            routes.MapRoute(
+                "Default", // Route name
+                "{controller}/{action}/{id}", // URL with parameters
+                new { controller = "Patient", action = "DisplayPatientMaintenance", id = UrlParameter.Optional } // Parameter defaults
+            );
+        }
+
         protected void Application_Start()
         {
             AreaRegistration.RegisterAllAreas();
