@@ -48,8 +48,8 @@
         Phone Number <input name="PhoneNumber" /><br />
         Date Of Birth <input name="DateOfBirth" placeholder="MM/DD/YYYY" />
         Effective Date <input name="EffectiveDate" placeholder="MM/DD/YYYY" /><br />
-        <button type="button" onclick="savePatient('<%= Url.Action("AddPatient", "Patient") %>')">Add</button>
-        <button type="button" onclick="savePatient('<%= Url.Action("UpdatePatient", "Patient") %>')">Update</button>
+        <button type="button" onclick="savePatient('<%= Url.Action("AddPatient", "Patient") %>', 0)">Add</button>
+        <button type="button" onclick="savePatient('<%= Url.Action("UpdatePatient", "Patient") %>', this.form.PatientID.value)">Update</button>
     </form>
     <p>Patient ID: <span id="patientID"></span></p>
     <div id="messages" style="white-space: pre-line"></div>
@@ -58,11 +58,12 @@
         var patientFields = ["PatientID", "MedicalID", "SocialSecurityNumber", "FirstName", "LastName",
             "AddressLine1", "AddressLine2", "City", "State", "ZipCode", "PhoneNumber"];
 
-        // Posts the form's fields and the extra values; MVC 3's Json() answers POST only.
+        // Posts the form's fields and the extra values, which take the place of fields of
+        // the same name; MVC 3's Json() answers POST only.
         function post(url, form, extra, done) {
             var body = [];
             for (var i = 0; form && i < form.elements.length; i++) {
-                if (form.elements[i].name)
+                if (form.elements[i].name && !(form.elements[i].name in extra))
                     body.push(encodeURIComponent(form.elements[i].name) + "=" + encodeURIComponent(form.elements[i].value));
             }
             for (var name in extra)
@@ -82,10 +83,11 @@
             });
         }
 
-        // The business layer validates the dates under their Patient... names.
-        function savePatient(url) {
+        // The business layer validates the dates under their Patient... names. A new
+        // patient has no ID yet, else the duplicate check would pass over that ID's row.
+        function savePatient(url, patientID) {
             var form = document.getElementById("patientForm");
-            post(url, form, { PatientDateOfBirth: form.DateOfBirth.value, PatientEffectiveDate: form.EffectiveDate.value }, showPatient);
+            post(url, form, { PatientID: patientID, PatientDateOfBirth: form.DateOfBirth.value, PatientEffectiveDate: form.EffectiveDate.value }, showPatient);
         }
 
         function loadPatient(patientID) {
