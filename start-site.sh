@@ -4,12 +4,12 @@
 # (default 8080). Ctrl-C or a TERM stops both.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
-root="$here/DemoMVCSite"
+root="$here/MVCWebSite"
 port=${PORT:-8080}
 run=$(mktemp -d)
 dotnet build "$root/MVCWebSite.csproj" -nologo -v q
 mkdir -p "$root/App_Data"
-[ -f "$root/App_Data/Demo.db" ] || sqlite3 "$root/App_Data/Demo.db" < "$here/../../../001_GalvoRo/src/WelsaTra/PATIENT.sql"
+[ -f "$root/App_Data/Demo.db" ] || sqlite3 "$root/App_Data/Demo.db" < "$here/WelsaTra/PATIENT.sql"
 sed -e "s|@PORT@|$port|; s|@ROOT@|$root|; s|@RUN@|$run|" "$here/nginx.conf" > "$run/nginx.conf"
 fastcgi-mono-server4 /applications=/:"$root" /socket=unix:"$run/fastcgi.sock" &
 nginx -e stderr -p "$run" -c "$run/nginx.conf" &
