@@ -35,7 +35,6 @@ namespace WelsaTra
         public Patient GetPatientInformation(long patientID, out bool returnStatus,
             out string returnErrorMessage, out List<string> returnMessages)
         {
-            StringBuilder sb;
             string sqlCmd;
             SqlConnection conn;
             SqlCommand comm;
@@ -47,7 +46,6 @@ namespace WelsaTra
 
             try
             {
-                sb = new StringBuilder();
                 sqlCmd = "SELECT * FROM PATIENT WHERE PATIENT_ID = @PATIENT_ID";
 
                 // Create connection 
@@ -737,9 +735,9 @@ namespace WelsaTra
                 Math.DivRem(totalRows, pageSize, out remaining);
 
                 if (remaining > 0)
-                    totalPages = Convert.ToInt64(totalRows / pageSize) + 1;
+                    totalPages = totalRows / pageSize + 1;
                 else
-                    totalPages = Convert.ToInt64(totalRows / pageSize);
+                    totalPages = totalRows / pageSize;
 
                 long pageRowCounter = 0;
                 long pageCounter = 1;
@@ -814,7 +812,6 @@ namespace WelsaTra
                 sb = new StringBuilder();
                 StringBuilder sb1 = new StringBuilder();
                 ds = new DataSet();
-                sqlCmd = sb.ToString();
 
                 // Create connection 
                 SqlConnection conn = CreateConnection(out returnStatus, out returnErrorMessage);

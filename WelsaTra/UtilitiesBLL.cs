@@ -14,8 +14,7 @@ namespace WelsaTra
                 return string.Empty;
             else
             {
-                string output = Convert.ToString(input);
-                return output;
+                return Convert.ToString(input);
             }
         }
 

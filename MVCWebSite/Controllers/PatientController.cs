@@ -33,7 +33,7 @@ namespace MVCWebSite.Controllers
             ViewData.Model = model;
 
             // Needed if there is code that has retrieval from a configuration file
-            string applicationName = Convert.ToString(ConfigurationManager.AppSettings["ApplicationName"]);
+            string applicationName = ConfigurationManager.AppSettings["ApplicationName"];
 
             ViewData["ApplicationName"] = applicationName;
  
